@@ -13,7 +13,7 @@ namespace Shared
         /// runs the factory only once even when several threads read Instance at the same time.
         /// </summary>
         private static Lazy<GlobalServices> _instance;
-        private IContainer _container;
+        private Autofac.IContainer _container;
 
         static GlobalServices()
         {
