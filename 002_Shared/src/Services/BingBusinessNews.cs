@@ -14,7 +14,7 @@ namespace Shared.Services
         private static readonly string DATA_IDENTIFIER = "d";
         private static readonly string RESULTS_IDENTIFIER = "results";
 
-        private static readonly string QUERY_FORMAT_URI_STRING = "https://api.datamarket.azure.com/Bing/Search/v1/News?Query='{0}'&Market='en-GB'&Adult='Moderate'&NewsSortBy='Relevance'&NewsCategory='rt_Business'&$format=json&$top=10";
+        private static readonly string QUERY_FORMAT_URI_STRING = (Environment.GetEnvironmentVariable("BING_SEARCH_URL") ?? "https://api.datamarket.azure.com") + "/Bing/Search/v1/News?Query='{0}'&Market='en-GB'&Adult='Moderate'&NewsSortBy='Relevance'&NewsCategory='rt_Business'&$format=json&$top=10";
 
         private static readonly string API_KEY = "YOUR_API_KEY";
         private static readonly string API_USER = "theUser";

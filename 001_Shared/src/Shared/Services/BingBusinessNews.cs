@@ -22,7 +22,7 @@ namespace Shared.Services
         /// {0} takes the raw topic, and the whole URI is escaped afterwards. At most 10 results
         /// come back, as JSON.
         /// </summary>
-        static readonly string QUERY_FORMAT_URI_STRING = "https://api.datamarket.azure.com/Bing/Search/v1/News?Query='{0}'&Market='en-GB'&Adult='Moderate'&NewsSortBy='Relevance'&NewsCategory='rt_Business'&$format=json&$top=10";
+        static readonly string QUERY_FORMAT_URI_STRING = (Environment.GetEnvironmentVariable("BING_SEARCH_URL") ?? "https://api.datamarket.azure.com") + "/Bing/Search/v1/News?Query='{0}'&Market='en-GB'&Adult='Moderate'&NewsSortBy='Relevance'&NewsCategory='rt_Business'&$format=json&$top=10";
 
         static readonly string API_KEY = "YOUR_API_KEY";
         static readonly string API_USER = "theUser";
