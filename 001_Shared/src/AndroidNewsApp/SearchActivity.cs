@@ -87,6 +87,11 @@ namespace AndroidNewsApp
 					{
 						HandleManualStoriesBinding();
 					}
+					if (e.PropertyName == "SearchText")
+					{
+						// The search command clears SearchText, and the box follows it.
+						FindViewById<EditText>(Resource.Id.txtSearch).Text = viewModel.SearchText;
+					}
 				};
 			viewModel.InitialiseObservableProperties();
 		}
