@@ -145,7 +145,7 @@ namespace Android.Content.Res
 		/// <summary>
 		/// The files of one resource folder, as the app's build puts them beside its assembly.
 		/// </summary>
-		public string[] Files(string folder, string pattern) => Directory.GetFiles(Path.Combine(Path.GetDirectoryName(app.Location), "Resources", folder), pattern);
+		internal string[] Files(string folder, string pattern) => Directory.GetFiles(Path.Combine(Path.GetDirectoryName(app.Location), "Resources", folder), pattern);
 
 		public string GetString(int id) => Files("values", "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements("string"))
 			.Single(e => (string)e.Attribute("name") == GetResourceEntryName(id)).Value;
