@@ -19,6 +19,7 @@ namespace Shared.ViewModels
         private string _searchText;
         private string _newsTopic;
         private bool _acceptingSearchInput;
+        private int _searchCount;
 
         private static readonly string STATE_KEY = "currentTopic";
 
@@ -129,22 +130,42 @@ namespace Shared.ViewModels
 
         private async void Search()
         {
+            var search = ++_searchCount;
             // Cleared and marked busy before the await, so the view shows no stale stories while
             // the request runs.
             Stories = null;
             IsBusy = true;
-            var stories = await _newsService.SearchNewsAsync(NewsTopic);
-            Stories = stories.Select(story =>
+            try
             {
-                var storyViewModel = _storyViewModelFactory();
-                storyViewModel.Story = story;
-                return storyViewModel;
-            }).ToList();
+                // An empty reply gives null, which lists no stories.
+                var stories = await _newsService.SearchNewsAsync(NewsTopic) ?? new List<NewsStory>();
+                // A later search has started, and its results belong on the page instead.
+                if (search != _searchCount)
+                {
+                    return;
+                }
+                Stories = stories.Select(story =>
+                {
+                    var storyViewModel = _storyViewModelFactory();
+                    storyViewModel.Story = story;
+                    return storyViewModel;
+                }).ToList();
 
-            // The topic is saved only after results arrive. It goes into the dictionary of
-            // whichever page is current at that moment.
-            _navigationService.CurrentPageSavedState[STATE_KEY] = NewsTopic;
-            IsBusy = false;
+                // The topic is saved only after results arrive. It goes into the dictionary of
+                // whichever page is current at that moment.
+                _navigationService.CurrentPageSavedState[STATE_KEY] = NewsTopic;
+            }
+            catch (Exception)
+            {
+                // A failed search lists no stories and saves no topic.
+            }
+            finally
+            {
+                if (search == _searchCount)
+                {
+                    IsBusy = false;
+                }
+            }
         }
 
         public void InitialiseObservableProperties()

@@ -27,6 +27,7 @@ namespace Shared.ViewModels
         private string _searchText;
         private string _newsTopic;
         private bool _acceptingSearchInput;
+        private int _searchCount;
 
         public SearchPageViewModel(INewsService newsService, INavigationService navigationService, Func<StoryViewModel> storyViewModelFactory)
         {
@@ -95,16 +96,36 @@ namespace Shared.ViewModels
 
         private async void Search()
         {
+            var search = ++_searchCount;
             // Clearing Stories and setting IsBusy before awaiting lets the view show progress
             // instead of the previous results.
             Stories = null;
             IsBusy = true;
-            var results = await _newsService.SearchNewsAsync(NewsTopic);
-            Stories = results.Select(story => { var vm = _storyViewModelFactory(); vm.Story = story; return vm; }).ToList();
-            // The topic is stored only after results arrive, so a restored page repeats the last
-            // completed search.
-            _navigationService.CurrentPageSavedState[STATE_KEY] = NewsTopic;
-            IsBusy = false;
+            try
+            {
+                // An empty reply gives null, which lists no stories.
+                var results = await _newsService.SearchNewsAsync(NewsTopic) ?? new List<NewsStory>();
+                // A later search has started, and its results belong on the page instead.
+                if (search != _searchCount)
+                {
+                    return;
+                }
+                Stories = results.Select(story => { var vm = _storyViewModelFactory(); vm.Story = story; return vm; }).ToList();
+                // The topic is stored only after results arrive, so a restored page repeats the last
+                // completed search.
+                _navigationService.CurrentPageSavedState[STATE_KEY] = NewsTopic;
+            }
+            catch (Exception)
+            {
+                // A failed search lists no stories and stores no topic.
+            }
+            finally
+            {
+                if (search == _searchCount)
+                {
+                    IsBusy = false;
+                }
+            }
         }
 
         /// <summary>
