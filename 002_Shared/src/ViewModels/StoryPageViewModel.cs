@@ -58,12 +58,21 @@ namespace Shared.ViewModels
         }
 
         /// <summary>
-        /// The dialog appears only once the hash for StoryUrl is available. The command parameter
-        /// is passed through unchanged as the dialog context.
+        /// The dialog appears once the hash for StoryUrl is available, or with the error if fetching
+        /// or hashing the page fails. The command parameter is passed through unchanged as the
+        /// dialog context.
         /// </summary>
         private async void OnHashStoryCommand(object parameter)
         {
-            var hash = await _hashingService.GetHashCodeForWebPageUrlAsync(StoryUrl);
+            string hash;
+            try
+            {
+                hash = await _hashingService.GetHashCodeForWebPageUrlAsync(StoryUrl);
+            }
+            catch (Exception e)
+            {
+                hash = e.Message;
+            }
             _dialogService.ShowDialog(parameter, "Web Page Hash", hash);
         }
     }

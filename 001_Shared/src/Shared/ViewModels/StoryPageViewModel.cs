@@ -32,12 +32,21 @@ namespace Shared.ViewModels
 
         /// <summary>
         /// The command parameter is passed through as the dialog context, so on Android it has to
-        /// be the Activity. The dialog appears once the hash has been computed.
+        /// be the Activity. The dialog appears once the hash has been computed, or with the error
+        /// if fetching or hashing the page fails.
         /// </summary>
         private async void OnHashStoryCommand(object parameter)
         {
-            var value = await this._hashingService.GetHashCodeForWebPageUrlAsync(StoryUrl);
-            // The hash value is shown as the dialog's message text under a fixed title.
+            string value;
+            try
+            {
+                value = await this._hashingService.GetHashCodeForWebPageUrlAsync(StoryUrl);
+            }
+            catch (Exception e)
+            {
+                value = e.Message;
+            }
+            // The hash value, or the error, is shown as the dialog's message text under a fixed title.
             _dialogService.ShowDialog(parameter, "Web Page Hash", value);
         }
 
