@@ -19,7 +19,7 @@ namespace Shared.Services
         static readonly string DATA_IDENTIFIER = "d";
         static readonly string RESULTS_IDENTIFIER = "results";
         /// <summary>
-        /// {0} takes the raw topic, and the whole URI is escaped afterwards. At most 10 results
+        /// {0} takes the topic with its quotes doubled and then escaped as data. At most 10 results
         /// come back, as JSON.
         /// </summary>
         static readonly string QUERY_FORMAT_URI_STRING = (Environment.GetEnvironmentVariable("BING_SEARCH_URL") ?? "https://api.datamarket.azure.com") + "/Bing/Search/v1/News?Query='{0}'&Market='en-GB'&Adult='Moderate'&NewsSortBy='Relevance'&NewsCategory='rt_Business'&$format=json&$top=10";
@@ -45,7 +45,7 @@ namespace Shared.Services
         private async static Task<Stream> SearchToJsonResultsStreamAsync(string queryTerm)
         {
             // Format the search
-            var uriString = Uri.EscapeUriString(string.Format(QUERY_FORMAT_URI_STRING, queryTerm));
+            var uriString = string.Format(QUERY_FORMAT_URI_STRING, Uri.EscapeDataString(queryTerm.Replace("'", "''")));
 
             // Set up the Bing API credentials within the HttpClient request
             var handler = new HttpClientHandler();
