@@ -13,7 +13,7 @@ namespace Shared.Services
 	{
 		async public Task<string> GetHashCodeForWebPageUrlAsync(string webPageUrl)
 		{
-			var httpClient = new HttpClient();
+			using var httpClient = new HttpClient();
 			var webPage = await httpClient.GetStringAsync(webPageUrl);
 			var utf8Input = Encoding.UTF8.GetBytes(webPage);
 			// The native routine writes into this caller-owned buffer, so it must be at least as
