@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using Shared.Constants;
 using Shared.Services;
+using Shared.ViewModels;
+using Stubs;
 using Xunit;
 
 namespace AndroidNewsApp.Tests
@@ -77,6 +81,13 @@ namespace AndroidNewsApp.Tests
 			var screen = LastScreen("item listView 2\nclick btnHash");
 
 			Assert.Contains($"dialog Web Page Hash: {BitConverter.ToString(SHA1.HashData(page))}\n", screen);
+
+			var viewModel = (StoryPageViewModel)new ViewModelLocator()[Pages.Story];
+			viewModel.StoryUrl = $"{server}/stories/none";
+			var activity = new StoryActivity();
+			new UiThread().Run(() => viewModel.HashStoryCommand.Execute(activity));
+
+			Assert.Contains("404", activity.Dialog.Message);
 		}
 
 		[Fact]
@@ -87,6 +98,31 @@ namespace AndroidNewsApp.Tests
 			Assert.StartsWith("== Business News", screen);
 			Assert.Contains("txtTitle (Visible): oil", screen);
 			Assert.Contains("txtStoryTitle (Visible): Oil majors raise dividends", screen);
+		}
+
+		// A news service that gives the reply the test chooses.
+		class NewsReply : INewsService
+		{
+			readonly Task<List<NewsStory>> reply;
+
+			public NewsReply(Task<List<NewsStory>> reply) => this.reply = reply;
+
+			public Task<List<NewsStory>> SearchNewsAsync(string topic) => reply;
+		}
+
+		[Fact]
+		public void SearchEndsWhenTheReplyIsEmptyOrFails()
+		{
+			var navigation = new NavigationService { RootContext = new SearchActivity() };
+			navigation.Navigate(Pages.Search, "oil");
+
+			foreach (var reply in new[] { Task.FromResult<List<NewsStory>>(null), Task.FromException<List<NewsStory>>(new HttpRequestException()) })
+			{
+				var viewModel = new SearchPageViewModel(new NewsReply(reply), navigation, null);
+				new UiThread().Run(viewModel.InitialiseObservableProperties);
+
+				Assert.False(viewModel.IsBusy);
+			}
 		}
 
 		[Fact]
@@ -100,6 +136,7 @@ namespace AndroidNewsApp.Tests
 			Assert.Equal("City Wire", stories[1].Source);
 			Assert.Equal($"{server}/stories/5b8c2e16-9f47-4d03-8e6a-b2a71c90d3f5", stories[1].Url);
 			Assert.Equal(new DateTimeOffset(2014, 2, 27, 11, 20, 0, TimeSpan.Zero), stories[1].Date);
+			Assert.Equal("O'Neil Foods agrees merger with rival grocer", Assert.Single(await new BingBusinessNews().SearchNewsAsync("O'Neil")).Title);
 		}
 
 		[Fact]

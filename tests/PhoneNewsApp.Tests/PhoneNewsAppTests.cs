@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Shared;
 using Shared.Services;
+using Shared.ViewModels;
+using Stubs;
 using Windows.UI.Xaml.Controls;
 using Xunit;
 
@@ -70,6 +73,10 @@ namespace PhoneNewsApp.Tests
             var screen = LastScreen("invoke Stories 1 ViewStoryCommand\ninvoke HashStoryCommand");
 
             Assert.Contains($"dialog Web Page Hash: {BitConverter.ToString(SHA1.HashData(page))}\n", screen);
+
+            screen = LastScreen($"invoke Stories 1 ViewStoryCommand\nset StoryUrl {server}/stories/none\ninvoke HashStoryCommand");
+
+            Assert.Contains("dialog Web Page Hash: Response status code does not indicate success: 404", screen);
         }
 
         [Fact]
@@ -103,6 +110,32 @@ namespace PhoneNewsApp.Tests
                 Assert.Equal("first", navigation.CurrentPageNavigationParameter);
                 Assert.Equal("first state", navigation.CurrentPageSavedState["key"]);
                 Assert.False(frame.CanGoBack);
+            }
+        }
+
+        // A news service that gives the reply the test chooses.
+        class NewsReply : INewsService
+        {
+            readonly Task<List<NewsStory>> reply;
+
+            public NewsReply(Task<List<NewsStory>> reply) => this.reply = reply;
+
+            public Task<List<NewsStory>> SearchNewsAsync(string topic) => reply;
+        }
+
+        [Fact]
+        public void SearchEndsWhenTheReplyIsEmptyOrFails()
+        {
+            var navigation = GlobalServices.Instance.ResolveService<INavigationService>();
+            navigation.RootContext = new Frame();
+            navigation.Navigate("Story", "oil");
+
+            foreach (var reply in new[] { Task.FromResult<List<NewsStory>>(null), Task.FromException<List<NewsStory>>(new HttpRequestException()) })
+            {
+                SearchPageViewModel viewModel = null;
+                new UiThread().Run(() => viewModel = new SearchPageViewModel(new NewsReply(reply), navigation, null));
+
+                Assert.False(viewModel.IsBusy);
             }
         }
 
