@@ -21,7 +21,7 @@ namespace AndroidNewsApp.Utility
 		private LayoutInflater inflater;
 
 		// The function executed upon view creation, allowing for post-inflation processing.
-		private Action<T, View> viewFactory;
+		private Action<T, View> viewPopulator;
 
 		/// <summary>
 		/// Initialize a new instance of a templated ListView view adapter.
@@ -34,7 +34,7 @@ namespace AndroidNewsApp.Utility
 		public TemplatedArrayAdapter(Context context, int resourceId, IList<T> list, Action<T, View> viewPopulator) : base(context, resourceId, list)
 		{
 			this.resourceId = resourceId;
-			viewFactory = viewPopulator;
+			this.viewPopulator = viewPopulator;
 
 			// The inflater is created once from the given context and reused for every row.
 			inflater = LayoutInflater.FromContext(context);
@@ -46,14 +46,13 @@ namespace AndroidNewsApp.Utility
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
 			// Grab the item for this position.
-			var itemView = GetItem(position);
-			View v = null;
+			var item = GetItem(position);
 
 			// Inflate the view.
-			v = inflater.Inflate(resourceId, null);
+			var v = inflater.Inflate(resourceId, null);
 
 			// And evoke the tempaltion method.
-			viewFactory(itemView, v);
+			viewPopulator(item, v);
 
 			return v;
 		}
