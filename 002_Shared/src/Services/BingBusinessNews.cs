@@ -21,20 +21,14 @@ namespace Shared.Services
 
         public async Task<List<NewsStory>> SearchNewsAsync(string topic)
         {
-            List<NewsStory> results = null;
-
             using (var stream = await SearchToJsonResultsStreamAsync(topic))
             {
-                results = await DeserializeNewsResultsFromStreamAsync(stream);
+                return await DeserializeNewsResultsFromStreamAsync(stream);
             }
-
-            return results;
         }
 
         private static async Task<Stream> SearchToJsonResultsStreamAsync(string queryTerm)
         {
-            Stream stream = null;
-
             // The term sits inside a quoted literal in the URL, so single quotes are doubled
             // before escaping: O'Neil is sent as O''Neil. A null term becomes an empty query.
             string query = string.Format(QUERY_FORMAT_URI_STRING, Uri.EscapeDataString((queryTerm ?? string.Empty).Replace("'", "''")));
@@ -47,9 +41,7 @@ namespace Shared.Services
             };
 
             var client = new HttpClient(httpClientHandler);
-            stream = await client.GetStreamAsync(new Uri(query));
-
-            return stream;
+            return await client.GetStreamAsync(new Uri(query));
         }
 
         private static async Task<List<NewsStory>> DeserializeNewsResultsFromStreamAsync(Stream stream)

@@ -33,8 +33,7 @@ namespace Shared.Services
             using (var stream = await SearchToJsonResultsStreamAsync(topic))
             {
                 // Convert the results to entities
-                List<NewsStory> results = await DeserializeNewsResultsFromStreamAsync(stream);
-                return results;
+                return await DeserializeNewsResultsFromStreamAsync(stream);
             }
         }
 
