@@ -30,7 +30,7 @@ namespace AndroidNewsApp
 
 			SetContentView(Resource.Layout.SearchPage);
 
-			// Tell the navigation systemt about the current activity (so our ViewModel has the root context class for navigation)
+			// Tell the navigation system about the current activity (so our ViewModel has the root context class for navigation)
 			var navigationService = GlobalServices.Instance.ResolveService<INavigationService>();
 			// RootContext must be set before Navigate, because navigation uses it as the platform
 			// context.
@@ -42,7 +42,7 @@ namespace AndroidNewsApp
 			LocateViewModelAndBindUI();
 		}
 
-		// Locate the view model, bind to view elants, and initialise view model values.
+		// Locate the view model, bind to view elements, and initialise view model values.
 		void LocateViewModelAndBindUI()
 		{
 			var vml = new ViewModelLocator();
@@ -134,7 +134,7 @@ namespace AndroidNewsApp
 			{
 				// Otherwise, we supply the stories to our custom template ListView adapter. Here we
 				// also specify an optional callback action to execute when items in the ListView are
-				// populated, so we can bind our UI elants to our data.
+				// populated, so we can bind our UI elements to our data.
 				resultsListView.Adapter = new TemplatedArrayAdapter<StoryViewModel>(ApplicationContext, Resource.Layout.SearchPageListItemLayout, viewModel.Stories, (vm, v) =>
 				{
 					var titleView = v.FindViewById<TextView>(Resource.Id.txtStoryTitle);

@@ -31,7 +31,7 @@ namespace AndroidNewsApp
 		}
 
 
-		// Locate the view model, bind to view elants, and initialise view model values.
+		// Locate the view model, bind to view elements, and initialise view model values.
 		void LocateViewModelAndBindUI()
 		{
 			var vml = new ViewModelLocator();

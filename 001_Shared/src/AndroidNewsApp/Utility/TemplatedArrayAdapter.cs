@@ -51,7 +51,7 @@ namespace AndroidNewsApp.Utility
 			// Inflate the view.
 			var v = inflater.Inflate(resourceId, null);
 
-			// And evoke the tempaltion method.
+			// And invoke the templating callback.
 			viewPopulator(item, v);
 
 			return v;
