@@ -31,7 +31,7 @@ namespace Shared.Services
         {
             // The term sits inside a quoted literal in the URL, so single quotes are doubled
             // before escaping: O'Neil is sent as O''Neil. A null term becomes an empty query.
-            string query = string.Format(QUERY_FORMAT_URI_STRING, Uri.EscapeDataString((queryTerm ?? string.Empty).Replace("'", "''")));
+            string uriString = string.Format(QUERY_FORMAT_URI_STRING, Uri.EscapeDataString((queryTerm ?? string.Empty).Replace("'", "''")));
 
             // The API user and key are sent as network credentials through the handler rather than
             // in the query string.
@@ -41,7 +41,7 @@ namespace Shared.Services
             };
 
             var client = new HttpClient(httpClientHandler);
-            return await client.GetStreamAsync(new Uri(query));
+            return await client.GetStreamAsync(new Uri(uriString));
         }
 
         private static async Task<List<NewsStory>> DeserializeNewsResultsFromStreamAsync(Stream stream)
